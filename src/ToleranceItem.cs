@@ -1,0 +1,16 @@
+using System.Runtime.CompilerServices;
+
+namespace ToleranceFit
+{
+    /// <summary>
+    /// Mutable value type, so copies taken from collections don't write back.
+    /// </summary>
+    internal struct ToleranceItem
+    {
+        public string name;
+
+        public string Source;
+
+        public string Value;
+    }
+}
