@@ -407,9 +407,9 @@ public partial class MainWindow : Window
     // ■■■■■■■■■ 上下偏差计算 ■■■■■■■■■■■■■■■■    
       if (Kit.Source == "JS")                                 // JS公差带按对称求上下偏差
       {
-        // For grades 7 to 11 one is subtracted before halving, so h = 25 gives ±12. Other grades
-        // use ±h/2.
-        if (Convert.ToInt16(Kit.Value) >= 7 && Convert.ToInt16(Kit.Value) <= 11) { Ksc = (h - 1) / 2; }
+        // For grades 7 to 11 an odd h loses one before halving, so h = 25 gives ±12 and h = 30
+        // gives ±15. Other grades use ±h/2.
+        if (Convert.ToInt16(Kit.Value) >= 7 && Convert.ToInt16(Kit.Value) <= 11) { Ksc = (h - h % 2) / 2; }
         else Ksc = h / 2;
         Kxc = - Ksc;
       }
@@ -468,7 +468,7 @@ public partial class MainWindow : Window
     // ■■■■■■■■■ 上下偏差计算 ■■■■■■■■■■■■■■■■    
       if (Zit.Source == "js")
       {
-        if (Convert.ToInt16(Zit.Value) >= 7 && Convert.ToInt16(Zit.Value) <= 11) { Zsc = (h-1) / 2; }
+        if (Convert.ToInt16(Zit.Value) >= 7 && Convert.ToInt16(Zit.Value) <= 11) { Zsc = (h - h % 2) / 2; }
         else Zsc = h / 2;
         Zxc = - Zsc;
       }
