@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Text.RegularExpressions;          // 正则表达式
 using System.Reflection;
+using System.Globalization;                    // CultureInfo
 using System.Resources;
 using System.Windows.Input;                    // TextCompositionEventArgs
 using System.Windows.Controls;                 // TextBlock, Label相关
@@ -497,10 +498,10 @@ public partial class MainWindow : Window
     private int Xiaoshu(double m, double n)
     {
       int a, b;
-      string str = m.ToString();
+      string str = m.ToString(CultureInfo.InvariantCulture);
       a = str.IndexOf(".");
       if(a>=0)  a = str.Substring(a + 1).Length;
-      str = n.ToString();
+      str = n.ToString(CultureInfo.InvariantCulture);
       b = str.IndexOf(".");
       if (b >= 0) b = str.Substring(b + 1).Length;
       if (b > a) a = b;
@@ -580,8 +581,9 @@ public partial class MainWindow : Window
     {
       double size;
       // Empty text or a value of zero is error 4. Text that fails to parse goes to the else branch
-      // and is caught below as error 1.
-      if (TxtSize.Text == "" || (double.TryParse(TxtSize.Text, out size) && size == 0))
+      // and is caught below as error 1. The box takes only digits and '.', so the text is read in
+      // the invariant culture, not in the thread culture that App sets.
+      if (TxtSize.Text == "" || (double.TryParse(TxtSize.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out size) && size == 0))
       {
         GerrN = 4;
         ErrChuli(); 
@@ -590,7 +592,7 @@ public partial class MainWindow : Window
       {
         try
         {
-          JBChicun = Convert.ToDouble(TxtSize.Text);                                        // 基本尺寸
+          JBChicun = Convert.ToDouble(TxtSize.Text, CultureInfo.InvariantCulture);                                 // 基本尺寸
           if (JBChicun > 10000)
           {
             GerrN = 6;
