@@ -549,7 +549,7 @@ public partial class MainWindow : Window
       double F2 = Math.Round(Kxc - Zsc, 6);
       if (F1 >= 0 && F2 >= 0) TblFit.Text =StrRes("12");                      // 间隙配合
       else if (F1 >= 0 && F2 <= 0) TblFit.Text = StrRes("13");                // 过渡配合
-      else if (F1 <= 0 && F1 <= 0) TblFit.Text = StrRes("14");                // 过盈配合      
+      else if (F1 <= 0 && F2 <= 0) TblFit.Text = StrRes("14");                // 过盈配合      
       // The captions depend only on the signs of F1 and F2, and the values are shown as
       // magnitudes.
       if (F1 > 0) TblUt.Text = StrRes("15");
