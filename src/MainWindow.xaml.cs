@@ -64,8 +64,6 @@ public partial class MainWindow : Window
       switch (r.Name)
       {
         case "RadHole" : case "RadShaft":
-          ComHole.Visibility = Visibility.Hidden;                       // hole公差带组合框隐藏
-          ComShaft.Visibility = Visibility.Hidden;                      // shaft公差带组合框隐藏
           ComHole.Visibility = Visibility.Visible;                      // hole公差带组合框显示
           ComShaft.Visibility = Visibility.Visible;                     // shaft公差带组合框显示
           JZlist();
@@ -73,8 +71,6 @@ public partial class MainWindow : Window
           else if (r.Name == "RadShaft") KongList();
           break;
         case "RadCustom":                                               // 手工组合公差
-          ComHole.Visibility = Visibility.Visible;                      // hole公差带组合框显示
-          ComShaft.Visibility = Visibility.Visible;                     // shaft公差带组合框显示
           ComHole.Visibility = Visibility.Hidden;                       // hole公差带组合框隐藏
           ComShaft.Visibility = Visibility.Hidden;                      // shaft公差带组合框隐藏
           break;
