@@ -78,16 +78,15 @@ public partial class MainWindow : Window
     }
     private void JZlist()                                               // 装载基准件
     {
-      int a,b;
-      if (RadHole.IsChecked==true)   { a = 6; b = 12; 
+      if (RadHole.IsChecked==true)   {
         ComHole.Items.Clear();
-        for (int i = a; i <= b; i++) ComHole.Items.Add(string.Format("H{0}", i));
+        for (int i = 6; i <= 12; i++) ComHole.Items.Add(string.Format("H{0}", i));
         // Index 1 selects H7.
         ComHole.SelectedIndex = 1;
       }
-      else if (RadShaft.IsChecked==true) { a = 5; b = 12; 
+      else if (RadShaft.IsChecked==true) {
         ComShaft.Items.Clear();
-        for (int i = a; i <= b; i++) ComShaft.Items.Add(string.Format("h{0}", i));
+        for (int i = 5; i <= 12; i++) ComShaft.Items.Add(string.Format("h{0}", i));
         // Index 1 selects h6.
         ComShaft.SelectedIndex = 1;
       }
