@@ -304,11 +304,11 @@ public partial class MainWindow : Window
     // 孔的公差带标识的字母和数字的分割函数
     private int FenliIT(ref ToleranceItem it)
     {
-      // Splits at the first digit, so 'js6' gives Source 'js' and Value '6'. Value goes through
+      // Splits at the first digit, so 'js6' gives Letter 'js' and Grade '6'. Grade goes through
       // Int16, so '07' becomes '7'. Returns 4 when the name or the grade is empty. Returns 2 when
       // the letter part is empty, the grade exceeds 18, or the tail is not a whole number, as in
       // 'H7a'.
-      it.Source = it.Value = "";
+      it.Letter = it.Grade = "";
       if (it.name==null ||it.name=="") return 4;               // 公差代号为空错误
       int l=it.name.Length;
       try
@@ -318,16 +318,16 @@ public partial class MainWindow : Window
           string kk = it.name.Substring(i);
           if (Regex.IsMatch(kk, "^[\\d]"))                    // 以数字开头，判定标识代码结束（分割出数字）
           {
-            it.Source = it.name.Substring(0, i);              // 公差等级之前的字符
-            it.Value = Convert.ToInt16(kk).ToString();        // 公差等级之后的字符
+            it.Letter = it.name.Substring(0, i);              // 公差等级之前的字符
+            it.Grade = Convert.ToInt16(kk).ToString();        // 公差等级之后的字符
             break;
           }
         }
       }
       catch { return 2; }
 
-      if (it.Value==null || it.Value == "") return 4;         // 无尺寸等级错误
-      else if (it.Source == null || it.Source=="" || Convert.ToInt16(it.Value) > 18) return 2;   // 公差带与尺寸等级超标错误
+      if (it.Grade==null || it.Grade == "") return 4;         // 无尺寸等级错误
+      else if (it.Letter == null || it.Letter=="" || Convert.ToInt16(it.Grade) > 18) return 2;   // 公差带与尺寸等级超标错误
       else return 0;
     }
 
@@ -336,7 +336,7 @@ public partial class MainWindow : Window
     {
       // 识别输入，并分离成公差带标识的字母和数字的分量
       int n = FenliIT(ref Kit);
-      // Kpiancha reads the Source and Value that FenliIT has just written into Kit through ref.
+      // Kpiancha reads the Letter and Grade that FenliIT has just written into Kit through ref.
       // ToleranceItem is a value type, so passing a copy would leave Kit's fields empty.
       if (n==0) n=Kpiancha();                                 // 获取输入字段数值相应的偏差
       return n;
@@ -368,16 +368,16 @@ public partial class MainWindow : Window
       double h = 0, b = 0, K = 0;
       int yinsu = -1;                                         // 计算标准公差用到的基本偏差量代码的序号
       ToleranceItem it;
-      it.Source = "";
-      it.Value = "";
+      it.Letter = "";
+      it.Grade = "";
 
-      BiaozhunGC(Kit.Value, ref h, ref b);                    // 国标偏差表对应的国际公差值,国标公差表对应的公差间距
+      BiaozhunGC(Kit.Grade, ref h, ref b);                    // 国标偏差表对应的国际公差值,国标公差表对应的公差间距
       // A table entry of 0.001 is read as no value for this size and grade and gives code 3.
       if (h == 0.001) return 3;                               // 最小极限尺寸超标错误，则提醒参考设计手册
       // ■■■■■■■■■ 基本偏差计算 ■■■■■■■■■■■■■■■■
       if (Kit.name == "M6" && JBChicun > 250 && JBChicun <= 315)
         K = -9;                                               // M6特例
-      else if (Kit.Source != "JS")                            // js情况最后是按照对称来求得ES和EI
+      else if (Kit.Letter != "JS")                            // js情况最后是按照对称来求得ES和EI
       {
         // Takes the first entry of Data.Ksy that has the same letter and a grade not below the
         // requested one, so each letter's entries must be listed in ascending grade. The index
@@ -386,7 +386,7 @@ public partial class MainWindow : Window
         {
           it.name = Data.Ksy[i];
           FenliIT(ref it);
-          if (Kit.Source==it.Source && !(Convert.ToInt16(Kit.Value) > Convert.ToInt16(it.Value)))
+          if (Kit.Letter==it.Letter && !(Convert.ToInt16(Kit.Grade) > Convert.ToInt16(it.Grade)))
           {
             yinsu = i;
             break;
@@ -397,15 +397,15 @@ public partial class MainWindow : Window
         if (K == 0.001) return 3;                             // 最小极限尺寸超标错误
         // 3~500mm内K、M、N（IT8及以下）与P~ZC（IT7及以下）的基本偏差需加Δ值
         if(JBChicun>3 && JBChicun<=500 && 
-           ((Convert.ToInt16(Kit.Value)<=8 && (Kit.Source=="K" || Kit.Source=="M" || Kit.Source=="N")) || 
-             (Convert.ToInt16( Kit.Value)<=7 && yinsu>=20))) K += b;
+           ((Convert.ToInt16(Kit.Grade)<=8 && (Kit.Letter=="K" || Kit.Letter=="M" || Kit.Letter=="N")) || 
+             (Convert.ToInt16( Kit.Grade)<=7 && yinsu>=20))) K += b;
       }
     // ■■■■■■■■■ 上下偏差计算 ■■■■■■■■■■■■■■■■    
-      if (Kit.Source == "JS")                                 // JS公差带按对称求上下偏差
+      if (Kit.Letter == "JS")                                 // JS公差带按对称求上下偏差
       {
         // For grades 7 to 11 an odd h loses one before halving, so h = 25 gives ±12 and h = 30
         // gives ±15. Other grades use ±h/2.
-        if (Convert.ToInt16(Kit.Value) >= 7 && Convert.ToInt16(Kit.Value) <= 11) { Ksc = (h - h % 2) / 2; }
+        if (Convert.ToInt16(Kit.Grade) >= 7 && Convert.ToInt16(Kit.Grade) <= 11) { Ksc = (h - h % 2) / 2; }
         else Ksc = h / 2;
         Kxc = - Ksc;
       }
@@ -440,18 +440,18 @@ public partial class MainWindow : Window
       double h= 0, b= 0, K= 0;
       int yinsu = -1;                                         // 计算标准公差用到的基本偏差量代码的序号
       ToleranceItem it;
-      it.Source = it.Value = "";
+      it.Letter = it.Grade = "";
 
-      BiaozhunGC(Zit.Value, ref h, ref b);                    // 国标偏差表对应的国际公差值,国标公差表对应的公差间距
+      BiaozhunGC(Zit.Grade, ref h, ref b);                    // 国标偏差表对应的国际公差值,国标公差表对应的公差间距
       if (h == 0.001) return 3;                               // 最小极限尺寸超标错误，则提醒参考设计手册
       // ■■■■■■■■■ 基本偏差计算 ■■■■■■■■■■■■■■■■
-      if (Zit.Source != "js")                                 // js情况最后是按照对称来求得ES和EI
+      if (Zit.Letter != "js")                                 // js情况最后是按照对称来求得ES和EI
       {
         for (int i = 0; i < Data.Zsy.Length; i++)
         {
           it.name = Data.Zsy[i];
           FenliIT(ref it);
-          if (Zit.Source == it.Source && !(Convert.ToInt16(Zit.Value) > Convert.ToInt16(it.Value)))
+          if (Zit.Letter == it.Letter && !(Convert.ToInt16(Zit.Grade) > Convert.ToInt16(it.Grade)))
           {
             yinsu = i;
             break;                                            // 跳出for
@@ -462,9 +462,9 @@ public partial class MainWindow : Window
         if (K == 0.001) return 3;                             // 最大极限尺寸超标错误       
       }
     // ■■■■■■■■■ 上下偏差计算 ■■■■■■■■■■■■■■■■    
-      if (Zit.Source == "js")
+      if (Zit.Letter == "js")
       {
-        if (Convert.ToInt16(Zit.Value) >= 7 && Convert.ToInt16(Zit.Value) <= 11) { Zsc = (h - h % 2) / 2; }
+        if (Convert.ToInt16(Zit.Grade) >= 7 && Convert.ToInt16(Zit.Grade) <= 11) { Zsc = (h - h % 2) / 2; }
         else Zsc = h / 2;
         Zxc = - Zsc;
       }

@@ -9,8 +9,8 @@ namespace ToleranceFit
     {
         public string name;
 
-        public string Source;
+        public string Letter;
 
-        public string Value;
+        public string Grade;
     }
 }
